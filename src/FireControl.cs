@@ -35,7 +35,7 @@ namespace XXFrameWork {
         /// </summary>
         private void OnDestroy() {
             if(soldiers.Count > 0) {
-                foreach(var collider in soldiers) {
+                foreach(var collider in soldiers.ToList()) {
                     if(collider != null) {
                         OnTriggerExit(collider);
                     }
@@ -53,8 +53,7 @@ namespace XXFrameWork {
         //火焰每隔一段时间造成伤害
         IEnumerator HurtByFire() {
             while(true) {
-                // Units that left stay in the list, so they keep taking damage until the fire
-                // ends; destroyed ones are skipped.
+                // Units that left are removed on exit; destroyed ones are skipped.
                 foreach(var collider in soldiers) {
                     if(collider != null) {
                         // Damage is applied before the first wait, so entering units are hurt on
@@ -87,6 +86,7 @@ namespace XXFrameWork {
             if(other.gameObject.GetComponent<SoldierBlood>() != null) {
                 // Restores exactly the amount reduced on entry.
                 other.GetComponent<SoldierBlood>().DefenseCapabilityIncrease(defenseCapabilityReduce);
+                soldiers.Remove(other);
             }
         }
     }

@@ -126,5 +126,7 @@ namespace UnityEngine
 
         // The top left out.
         public static int Range(int min, int max) => min < max ? random.Next(min, max) : min;
+
+        public static void InitState(int seed) => random = new System.Random(seed);
     }
 }
