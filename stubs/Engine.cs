@@ -78,7 +78,7 @@ namespace UnityEngine
             Time.deltaTime = FrameTime * Time.timeScale;
             time += Time.deltaTime;
             Input.NextFrame();
-            foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started))
+            foreach (MonoBehaviour behaviour in Behaviours(false))
             {
                 behaviour.started = true;
                 Send(behaviour, "Start");
@@ -105,8 +105,9 @@ namespace UnityEngine
             DestroyPending();
         }
 
-        private static List<MonoBehaviour> Behaviours() =>
-            objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        // Those not started yet get Start first, at the next frame.
+        private static List<MonoBehaviour> Behaviours(bool started = true) =>
+            objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.started == started).ToList();
 
         internal static void Destroy(GameObject gameObject)
         {
