@@ -139,11 +139,7 @@ namespace UnityEngine
 
         public Transform transform => gameObject.transform;
 
-        public string tag
-        {
-            get => gameObject.tag;
-            set => gameObject.tag = value;
-        }
+        public string tag => gameObject.tag;
 
         public override string name
         {
