@@ -246,14 +246,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; }
-        public static int height { get; private set; }
-
-        // Records only: there is no window.
+        // There is no window: the resolution is not used.
         public static void SetResolution(int width, int height, bool fullscreen)
         {
-            Screen.width = width;
-            Screen.height = height;
         }
     }
 
