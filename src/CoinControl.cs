@@ -13,6 +13,8 @@ namespace XXFrameWork
         private ScoreManager scoreManager;
         private List<Collider> colliders;
         private GameUIManager gameUIManager;
+        // Set when taken, so a soldier entering before Destroy takes effect gets nothing.
+        private bool IsGet = false;
 
         // Start is called before the first frame update
         void Start()
@@ -28,7 +30,7 @@ namespace XXFrameWork
         //压在上面即获得该金币 
         private void OnTriggerEnter(Collider other)
         {
-            if (other.GetComponent<Collider>() != null && other.GetComponent<SoldierBlood>() != null)//人物才会触发
+            if (other.GetComponent<Collider>() != null && other.GetComponent<SoldierBlood>() != null && !IsGet)//人物才会触发
             {
                 // Colliders are only added, never removed, so the nearest entry is chosen only
                 // among soldiers that have touched this coin.
@@ -59,6 +61,7 @@ namespace XXFrameWork
                 // A soldier with any other tag is ignored, and the coin stays in place.
                 if (tag.Equals("A") || tag.Equals("B"))
                 {
+                    IsGet = true;
                     scoreManager.GetCoinScore(tag);
                     gameUIManager.UpdateString("阵营[" + tag + "]获取了金币");
                     // The replacement is scheduled here, so each coin taken gives exactly one new

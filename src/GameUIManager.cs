@@ -36,13 +36,16 @@ namespace XXFrameWork
         /// <returns></returns>
         IEnumerator UpdateScore()
         {
-            // Refreshing stops once the timer reaches 0, so the final score stays on screen.
+            // Refreshing stops once the timer reaches 0, after one last refresh, so the final score
+            // stays on screen.
             while(scoreManager.getTimeCount()>0)
             {
                 scoreATextMeshPro.text = string.Format("ScoreA:{0}", scoreManager.getScoreA());
                 scoreBTextMeshPro.text = string.Format("ScoreB:{0}", scoreManager.getScoreB());
                 yield return new WaitForSeconds(0.5f);
             }
+            scoreATextMeshPro.text = string.Format("ScoreA:{0}", scoreManager.getScoreA());
+            scoreBTextMeshPro.text = string.Format("ScoreB:{0}", scoreManager.getScoreB());
         }
 
         /// <summary>

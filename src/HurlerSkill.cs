@@ -58,7 +58,7 @@ namespace XXFrameWork {
                     gameManager.UpdateHurlerBSkill_1(skill_CD_1);
                 }
                 haveSkill_1 = false;
-                transform.LookAt(new Vector3(targetX, 0, targetZ));
+                transform.LookAt(new Vector3(targetX, transform.position.y, targetZ));
                 Vector3 createPosition = transform.position + transform.forward * 0.1f;
                 // Fixed launch height of 1.5; Fire's arc math depends on it staying below the
                 // bomb's targetHeight.

@@ -22,6 +22,8 @@ namespace XXFrameWork
         [SerializeField, Tooltip("属性提升时间")] float powerTime;
 
         private GameUIManager gameUIManager;
+        // Set when taken, so a soldier entering before Destroy takes effect gets nothing.
+        private bool IsGet = false;
 
         // Start is called before the first frame update
         void Start()
@@ -36,7 +38,7 @@ namespace XXFrameWork
 
         private void OnTriggerEnter(Collider other)
         {
-            if (other.GetComponent<Collider>() != null && other.GetComponent<SoldierBlood>() != null)//人物才会触发
+            if (other.GetComponent<Collider>() != null && other.GetComponent<SoldierBlood>() != null && !IsGet)//人物才会触发
             {
                 colliders.Add(other);
                 GetPotion();
@@ -63,6 +65,7 @@ namespace XXFrameWork
             }
             if (soldier != null)
             {
+                IsGet = true;
                 // The integer overload excludes the upper bound, so seed is 0 to 4, each with a
                 // one-in-five chance.
                 int seed = Random.Range(0, 5);

@@ -114,8 +114,8 @@ namespace XXFrameWork
                     rec -= shield;
                     shield = 0;
                 }
-                //计算伤害时要考虑士兵自身的防御力
-                HP -= rec * (1 - defenseCapability / MaxDefenseCapability);
+                //计算伤害时要考虑士兵自身的防御力 防御力超过最大值时伤害为0 不会回血
+                HP -= rec * Mathf.Max(0, 1 - defenseCapability / MaxDefenseCapability);
                 //如果血量减为0了 进行Revive函数调用，实现重生
                 if (HP <= 0)
                 {
@@ -208,7 +208,7 @@ namespace XXFrameWork
         public void DefenseCapabilityReduce(float rec)
         {
             // Used as a pair with the increase below; the result is not clamped, so it can go
-            // negative or above the maximum.
+            // negative or above the maximum; above it, bullets do no damage.
             defenseCapability -= rec;
         }
 

@@ -163,6 +163,8 @@ namespace XXFrameWork
         public void SetMoveFalse()
         {
             CanMove = false;
+            //停下 以免沿原速度继续滑动
+            rb.velocity = Vector3.zero;
         }
 
         public bool GetIsRun()

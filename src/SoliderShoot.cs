@@ -55,17 +55,27 @@ namespace XXFrameWork
                 if (Input.GetKeyDown(KeyCode.A))
                 {
                     GameObject temp = GameObject.Find("GunnerB");
-                    soliderShoot(temp.transform.position.x, temp.transform.position.z);
+                    //对手已死亡等待复活时找不到 不射击
+                    if (temp != null)
+                    {
+                        soliderShoot(temp.transform.position.x, temp.transform.position.z);
+                    }
                 }
                 else if (Input.GetKeyDown(KeyCode.S))
                 {
                     GameObject temp = GameObject.Find("HurlerB");
-                    soliderShoot(temp.transform.position.x, temp.transform.position.z);
+                    if (temp != null)
+                    {
+                        soliderShoot(temp.transform.position.x, temp.transform.position.z);
+                    }
                 }
                 else if (Input.GetKeyDown(KeyCode.D))
                 {
                     GameObject temp = GameObject.Find("MedicB");
-                    soliderShoot(temp.transform.position.x, temp.transform.position.z);
+                    if (temp != null)
+                    {
+                        soliderShoot(temp.transform.position.x, temp.transform.position.z);
+                    }
                 }
                 else if(Input.GetKeyDown(KeyCode.F))
                 {

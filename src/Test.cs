@@ -25,10 +25,11 @@ namespace XXFrameWork
             ProcessB.Start();
 
             UnityEngine.Debug.Log("OutputDataReceived Start");
-            ProcessB.BeginOutputReadLine();
             // The callback runs on a worker thread, not the Unity main thread, so the handler
-            // should avoid Unity objects other than logging.
+            // should avoid Unity objects other than logging. It is added before reading begins, so
+            // no early line is lost.
             ProcessB.OutputDataReceived += (sender, e) => ReadLineB(e.Data);
+            ProcessB.BeginOutputReadLine();
             UnityEngine.Debug.Log("OutputDataReceived End");
         }
         void ReadLineB(string data)
@@ -38,11 +39,14 @@ namespace XXFrameWork
         }
         void OnDestroy()
         {
-            // The child process is stopped whenever this object is destroyed, so it does not
-            // outlive the game.
-            if (ProcessB != null && !ProcessB.HasExited)
+            // The child process is stopped, and its handle closed, whenever this object is
+            // destroyed, so it does not outlive the game.
+            if (ProcessB != null)
             {
-                ProcessB.Kill();
+                if (!ProcessB.HasExited)
+                {
+                    ProcessB.Kill();
+                }
                 ProcessB.Close();
             }
         }

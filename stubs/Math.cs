@@ -113,6 +113,8 @@ namespace UnityEngine
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
 
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+
+        public static float Max(float a, float b) => Math.Max(a, b);
     }
 
     public static class Random

@@ -29,6 +29,8 @@ namespace XXFrameWork.Tests
             Assert.NotNull(GameObject.Find("EndCanvas"));
             Assert.NotNull(GameObject.Find("VictoryImg"));
             Assert.Equal("胜者：PlayerA", Text("VictoryCamp"));
+            Assert.Equal("ScoreA:" + Score.getScoreA(), Text("ScoreA"));
+            Assert.Equal("ScoreB:" + Score.getScoreB(), Text("ScoreB"));
             Assert.Null(GameObject.Find("ScoreDrawImg"));
             Assert.Equal(0, Time.timeScale);
         }

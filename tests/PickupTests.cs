@@ -25,6 +25,16 @@ namespace XXFrameWork.Tests
             Assert.InRange(coin.x, 19, 21);
             Assert.InRange(coin.z, 19, 21);
             Assert.Equal(1.5f, coin.y);
+            // Two soldiers touching it in one step: one score, one new coin.
+            int scoreA = Score.getScoreA();
+            Put("GunnerA", coin.x, coin.z);
+            Put("MedicA", coin.x, coin.z);
+            Run(0.04f);
+            Assert.Equal(scoreA + 5, Score.getScoreA());
+            Put("GunnerA", 16, 14);
+            Put("MedicA", 20, 14);
+            Run(5);
+            Assert.Single(Physics.OverlapSphere(new Vector3(20, 1.5f, 20), 2), c => c.GetComponent<CoinControl>() != null);
         }
 
         [Fact]

@@ -60,6 +60,10 @@ namespace XXFrameWork.Tests
             gunner.HurtByFire(10);
             Assert.Equal(64f, gunner.GetHP());
             Assert.Equal(50f, (float)Field(gunner, "shield"));
+            // Defence above the maximum: no damage, and no heal.
+            gunner.IncreaseDefence(100, 1);
+            gunner.BloodReduceByBullet(80);
+            Assert.Equal(64f, gunner.GetHP());
         }
 
         [Fact]

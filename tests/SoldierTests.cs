@@ -48,6 +48,13 @@ namespace XXFrameWork.Tests
             Assert.Equal(new Vector3(16, 0, 14), gunner.transform.position);
             Run(0.2f);
             Assert.Equal("Idle01", gunner.GetComponent<Animator>().state);
+            // Fired while walking: it stops where it stands.
+            gunner.GetComponent<SoldierMove>().moveToTarget(16, 10);
+            Run(0.1f);
+            Vector3 held = gunner.transform.position;
+            shoot.soliderShoot(24, 26);
+            Run(0.5f);
+            Assert.Equal(held, gunner.transform.position);
         }
 
         [Fact]
